@@ -349,7 +349,7 @@ public class EnemyAI : MonoBehaviour
             if(sn.lifeTime > 0)
             {
                 Vector3 xv = sn.pos - transform.position;
-                if(xv.magnitude < 1)
+                if(xv.magnitude >= 1)
                 {
                     continue;
                 }

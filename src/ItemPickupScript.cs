@@ -22,10 +22,10 @@ public class ItemPickupScript : MonoBehaviour
                 bmag = (transform.position - c2d.transform.position).magnitude;
             }
         }
-        if (best != null)
+        if (best != null && best.gameObject.GetComponent<ItemPickup>().item != null)
         {
             // The label shows the item held by the found object's ItemPickup, not the collider's
-            // own object.
+            // own object. When it holds nothing, the else branch hides the label.
             GameObject go = best.gameObject.GetComponent<ItemPickup>().item;
             print(go);
             text.gameObject.SetActive(true);
