@@ -78,14 +78,15 @@ public class PlayerTests : GameTest
         Assert.Empty(Object.FindObjectsOfType<ArmScript>());
     }
 
-    /// <summary>Throws the held item after a step to the right, and lets it land.</summary>
-    void ThrowRight(int frames)
+    /// <summary>Picks up, lights if asked, throws after a step to the right, and lets it fly.</summary>
+    void ThrowRight(bool light, int frames)
     {
-        foreach (EnemyAI enemy in new[] { level.regular, level.bomber, level.boss })
-        {
-            enemy.gameObject.SetActive(false);
-        }
         Press("Item");
+        if (light)
+        {
+            Run(16);
+            Press("Attack");
+        }
         Action("Move").SetValue(new Vector2(1, 0));
         Run(1);
         Action("Move").SetValue(Vector2.zero);
@@ -99,7 +100,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void ArmThrow_WithNoTarget_LandsFourUnitsAlongAimDirAsAnArm()
     {
-        ThrowRight(9);
+        ThrowRight(false, 9);
         Assert.True(level.arm == null);
         Assert.Equal(0, Distance(Lying("Arm"), new Vector3(4.1f, 0, 0)), 3);
         Assert.Empty(Object.FindObjectsOfType<ArmScript>());
@@ -109,7 +110,7 @@ public class PlayerTests : GameTest
     public void UnlitBombThrow_LandsFourUnitsAlongAimDirAsABomb()
     {
         level.bomb.transform.position = new Vector3(0, 0.5f, 0);
-        ThrowRight(40);
+        ThrowRight(false, 40);
         Assert.Equal(0, Distance(Lying("Bomb"), new Vector3(4.1f, 0, 0)), 3);
         Assert.Empty(Object.FindObjectsOfType<BombScript>());
     }
@@ -119,15 +120,8 @@ public class PlayerTests : GameTest
     {
         level.bomb.transform.position = new Vector3(0, 0.5f, 0);
         Object.Destroy(level.regular);
-        Run(16);
         Place(level.regular, 4, 1);
-        Press("Item");
-        Press("Attack");
-        Action("Move").SetValue(new Vector2(1, 0));
-        Run(1);
-        Action("Move").SetValue(Vector2.zero);
-        Run(11);
-        Press("Item");
+        ThrowRight(true, 0);
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.gameObject.name == "fuse");
 
         Run(86);
