@@ -12,15 +12,15 @@ using UnityEngine.UI;
 /// </summary>
 public class Level
 {
-    public const int PlayerLayer = 6, ItemLayer = 7, EnemyLayer = 8, WallLayer = 9;
+    const int PlayerLayer = 6, ItemLayer = 7, EnemyLayer = 8, WallLayer = 9;
 
     public InputActionAsset controls;
-    public GameObject player, tail, hud, label, hint, ui, pauseImage, deathPanel, arrow, exit;
+    public GameObject player, tail, hud, label, hint, ui, pauseImage, deathPanel, arrow;
     public RectTransform hpBar;
     public CameraScript cameraScript;
     public EnemyAI regular, bomber, boss;
     public GameObject arm, bomb, heal;
-    public GameObject thrownArm, thrownBomb, armPickup, bombPickup, explosion, fire;
+    public GameObject explosion;
     readonly AudioClip explodeSound = Clip("explosion", 1), fuseSound = Clip("fuse", 1), windup = Clip("windup", 0.5f),
         footstep = Clip("footstep", 0.5f);
 
@@ -31,19 +31,19 @@ public class Level
         controls = InputActionAsset.FromJson(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Controls.inputactions")));
 
         // Prefabs
-        thrownArm = Host.Prefab("thrown arm");
+        GameObject thrownArm = Host.Prefab("thrown arm");
         thrownArm.AddComponent<ArmScript>();
         explosion = Host.Prefab("explosion");
         Add<DestroyInTime>(explosion, ("delay", 0.5f));
-        fire = Host.Prefab("fire");
+        GameObject fire = Host.Prefab("fire");
         Add<DestroyInTime>(fire, ("delay", 2f));
-        thrownBomb = Host.Prefab("thrown bomb");
+        GameObject thrownBomb = Host.Prefab("thrown bomb");
         GameObject fuse = Child(thrownBomb, "fuse", Vector3.zero);
         fuse.SetActive(false);
         Add<BombScript>(thrownBomb, ("radius", 2.5f), ("fuses", new[] { fuse }), ("explosionPrefab", explosion),
             ("explode", explodeSound), ("shakeDuration", 0.5f), ("shakeIntensity", 0.3f), ("shakeResolution", 10f));
-        armPickup = Pickup("Arm", ItemType.Ranged, 10, 0);
-        bombPickup = Pickup("Bomb", ItemType.Bomb, 20, 0);
+        GameObject armPickup = Pickup("Arm", ItemType.Ranged, 10, 0);
+        GameObject bombPickup = Pickup("Bomb", ItemType.Bomb, 20, 0);
         GameObject healPickup = Pickup("Heal", ItemType.Healing, 0, 20);
 
         // The player, with its tail and hand
@@ -111,8 +111,7 @@ public class Level
         bomb = UnityEngine.Object.Instantiate(bombPickup, new Vector3(0, 2, 0), Quaternion.identity);
         heal = UnityEngine.Object.Instantiate(healPickup, new Vector3(-2, 0, 0), Quaternion.identity);
         Add<SpawnFireAround>(Make("fire spot", new Vector3(3, -4, 0)), ("delay", 1f), ("radius", 1f), ("firePrefab", fire));
-        exit = Make("exit", new Vector3(30, 0, 0));
-        Add<SceneLoader>(exit, ("radius", 1.5f));
+        Add<SceneLoader>(Make("exit", new Vector3(30, 0, 0)), ("radius", 1.5f));
     }
 
     EnemyAI Enemy(string name, Vector3 position, EnemyAI.EnemyType type, float hitpoints, float attackRange, float damage, ItemSpawn drop)

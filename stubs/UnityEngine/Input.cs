@@ -30,14 +30,14 @@ namespace UnityEngine.InputSystem
 
     public class InputActionMap
     {
-        public string name;
+        internal string name;
         internal List<InputAction> actions = new List<InputAction>();
         public InputAction FindAction(string name) => actions.Find(a => a.name == name);
     }
 
     public class InputAction
     {
-        public string name;
+        internal string name;
         Vector2 value;
         int pressedFrame = -1;
 
