@@ -105,6 +105,7 @@ public class Level
         GameObject fuseFire = Child(bomber.gameObject, "fuse fire", Vector3.zero);
         Host.Set(bomber, "bombFuseFire", new[] { fuseFire });
         boss = Enemy("Boss", new Vector3(22, 0, 0), EnemyAI.EnemyType.Boss, 40, 1.5f, 8, new ItemSpawn { item = healPickup });
+        Host.Set(boss, "bossTimeout", 1f);
 
         // The items near the spawn, the fire spot and the exit
         arm = UnityEngine.Object.Instantiate(armPickup, new Vector3(1, 0, 0), Quaternion.identity);

@@ -45,8 +45,8 @@ public class CameraScript : MonoBehaviour {
         }
         if(state == CamStates.Cutscene) {
             CutsceneNode node = nodes[nodeIndex];
-            transform.position = node.pos;
-            cam.orthographicSize = node.zoom;
+            transform.position = Vector3.Lerp(transform.position, node.pos, Time.deltaTime);
+            cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, node.zoom, Time.deltaTime);
             transform.rotation = Quaternion.AngleAxis(node.yaw, Vector3.forward);
 
             if((((Vector2)cam.transform.position - (Vector2)(node.pos)).magnitude <= 0.1f) && (Mathf.Abs(cam.orthographicSize-node.zoom) <= 0.1f))

@@ -162,6 +162,12 @@ public class CombatScript : MonoBehaviour
             ArmScript script = newArm.GetComponent<ArmScript>();
             while (true)
             {
+                // A victim destroyed during the flight takes the arm with it.
+                if (victim == null)
+                {
+                    Destroy(newArm);
+                    break;
+                }
                 // This is the fraction of the 0.15 s flight. For example, 0.075 s in gives 0.5.
                 // Lerp clamps it, so the last frame lands exactly on the end point.
                 float elapsed = (Time.time - timer) / time;
@@ -207,8 +213,7 @@ public class CombatScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The bomb covers 4 units along aimDir in 0.75 s. Slerp treats both points as vectors from the
-    /// world origin, so the path curves around that origin.
+    /// The bomb covers 4 units along aimDir in 0.75 s, in a straight line.
     /// </summary>
     IEnumerator Bomb(Item item)
     {
@@ -230,7 +235,7 @@ public class CombatScript : MonoBehaviour
         while (true)
         {
             float elapsed = (Time.time - timer) / time;
-            bomb.transform.position = Vector3.Slerp(pos, newPos, elapsed);
+            bomb.transform.position = Vector3.Lerp(pos, newPos, elapsed);
             if (elapsed >= 1)
             {
                 break;

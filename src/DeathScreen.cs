@@ -36,7 +36,6 @@ public class DeathScreen : MonoBehaviour
         {
             enable.SetActive(ded);
         }
-        ded = false;
         if (PlayerScript.Instance.gameObject.GetComponent<HP>()._hitpoints <= 0)
         {
             if (!ded) AudioManager.Instance.PlaySFXOnce(music);
@@ -50,6 +49,10 @@ public class DeathScreen : MonoBehaviour
                 ded = false;
                 LevelManager.Instance.Revive();
             }
+        }
+        else
+        {
+            ded = false;
         }
     }
 }

@@ -40,6 +40,7 @@ public class EnemyAI : MonoBehaviour
     [SerializeField] float bossTimeout;
     float bossTimeoutTimer;
     [SerializeField] float bombAttackTimer;
+    bool dead;
     [Header("Misc")]
     [SerializeField] ItemSpawn[] items;
     [SerializeField] PlayerScript player;
@@ -242,8 +243,8 @@ public class EnemyAI : MonoBehaviour
                     state = EnemyStates.Hunt;
                 }
                 // The boss goes straight to Attack whenever it is aware; the Hunt set just before
-                // is always overwritten.
-                state = EnemyStates.Attack;
+                // is always overwritten. After a strike it stalks until bossTimeout has passed.
+                if (state != EnemyStates.Stalk || Time.time - bossTimeoutTimer > bossTimeout) state = EnemyStates.Attack;
             }
             else
             {
@@ -563,6 +564,9 @@ public class EnemyAI : MonoBehaviour
 
     void OnDeathEnemy()
     {
+        // A Bomber's own blast can bring its HP to zero, so Update calls this again in that frame.
+        if (dead) return;
+        dead = true;
         foreach(ItemSpawn i in items)
         {
             // needntPrime items drop only if the enemy died without ever reaching Attack; other

@@ -14,12 +14,11 @@ public class ItemPickupScript : MonoBehaviour
         Collider2D best = null;
         foreach (Collider2D c2d in c2ds)
         {
-            // Distance is compared from the player but stored from this object, so the best-pick
-            // test mixes two origins.
+            // Distance is compared and stored from the player.
             if ((PlayerScript.Instance.transform.position - c2d.transform.position).magnitude <= bmag)
             {
                 best = c2d;
-                bmag = (transform.position - c2d.transform.position).magnitude;
+                bmag = (PlayerScript.Instance.transform.position - c2d.transform.position).magnitude;
             }
         }
         if (best != null && best.gameObject.GetComponent<ItemPickup>().item != null)

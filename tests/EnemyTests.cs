@@ -56,6 +56,7 @@ public class EnemyTests : GameTest
     {
         level.regular.gameObject.SetActive(false);
         Place(level.bomber, 5, 0);
+        Host.Set(level.bomber, "items", new[] { new ItemSpawn { item = level.bomb, needntPrime = true }, new ItemSpawn { item = level.heal } });
         string sounds = Sounds(() => RunUntil(() => level.bomber.state == EnemyStates.Attack));
         Assert.Contains("sound: windup", sounds);
         Assert.Contains("sound: fuse", sounds);
@@ -66,6 +67,7 @@ public class EnemyTests : GameTest
         Assert.InRange(Time.time - attackTime, 1.45f, 1.55f);
         Assert.Equal(40, PlayerHP._hitpoints);
         Assert.Equal(1, Lying("Bomb"));
+        Assert.Equal(2, Lying("Heal"));
     }
 
     [Fact]

@@ -29,7 +29,7 @@ public class LevelTests : GameTest
         Run(1);
         Place(level.player.transform, 2, 0);
         PlayerHP._hitpoints = 0;
-        string sounds = Sounds(() => Run(10));
+        string sounds = Sounds(() => Run(200));
         Assert.Single(Regex.Matches(sounds, "death music"));
         Assert.True(level.deathPanel.activeSelf);
         Assert.False(level.hud.activeSelf);
@@ -120,12 +120,12 @@ public class LevelTests : GameTest
         Host.Set(level.cameraScript, "nodes", nodes);
         Host.Set(level.cameraScript, "state", CameraScript.CamStates.Cutscene);
         Run(1);
-        Assert.Equal(new Vector3(1, 1, -10), cam.position);
-        Run(4);
-        Assert.Equal(new Vector3(3, 3, -10), cam.position);
+        Assert.InRange(cam.position.x, 0.01f, 0.1f);
+        RunUntil(() => Distance(cam, new Vector3(3, 3, -10)) < 0.1f);
+        Run(100);
+        Assert.True(Distance(cam, new Vector3(3, 3, -10)) < 0.1f);
         nodes[2].repeat = true;
-        Run(2);
-        Assert.Equal(new Vector3(1, 1, -10), cam.position);
+        RunUntil(() => Distance(cam, new Vector3(1, 1, -10)) < 0.1f);
     }
 
     [Fact]

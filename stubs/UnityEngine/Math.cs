@@ -34,21 +34,6 @@ namespace UnityEngine
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
 
-        // Turns the direction by the share t of the angle between a and b, and lerps the length.
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            Vector3 na = a.normalized, nb = b.normalized;
-            float dot = Mathf.Clamp(Dot(na, nb), -1, 1);
-            Vector3 side = (nb - na * dot).normalized;
-            if (a.magnitude < 1e-5f || b.magnitude < 1e-5f || side.magnitude < 0.5f)
-            {
-                return Lerp(a, b, t);
-            }
-            float angle = (float)System.Math.Acos(dot) * t;
-            return (na * Mathf.Cos(angle) + side * Mathf.Sin(angle)) * (a.magnitude + (b.magnitude - a.magnitude) * t);
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
