@@ -49,14 +49,14 @@ public class CameraScript : MonoBehaviour {
             cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, node.zoom, Time.deltaTime);
             transform.rotation = Quaternion.AngleAxis(node.yaw, Vector3.forward);
 
-            if((((Vector2)cam.transform.position - (Vector2)(node.pos)).magnitude <= 0.1f) && (Mathf.Abs(cam.orthographicSize-node.zoom) <= 0.1f))
+            if((((Vector2)cam.transform.position - (Vector2)node.pos).magnitude <= 0.1f) && (Mathf.Abs(cam.orthographicSize-node.zoom) <= 0.1f))
             {
                 nodeIndex++;
             }
             // At the end of the list, the reached node's repeat flag decides: wrap to the first
             // node, or clamp to the last and hold it.
             if(nodeIndex >= nodes.Length) {
-                nodeIndex = node.repeat ? (nodeIndex = 0) : Mathf.Clamp(nodeIndex, 0, nodes.Length - 1); 
+                nodeIndex = node.repeat ? 0 : Mathf.Clamp(nodeIndex, 0, nodes.Length - 1); 
             }
         }
 
@@ -75,7 +75,7 @@ public class CameraScript : MonoBehaviour {
         float tim = duration / resolution;
         offset = Vector3.zero;
         for(int i = 0; i < resolution; i++){
-            offset = Random.insideUnitSphere * shakeCurves[curveID].Evaluate((float)i/resolution) * intensity;
+            offset = Random.insideUnitSphere * shakeCurves[curveID].Evaluate(i/resolution) * intensity;
             yield return new WaitForSeconds(tim);
         }
         // Clearing the offset returns the camera exactly to its unshaken position.

@@ -207,7 +207,7 @@ public class CombatScript : MonoBehaviour
 
 
             Instantiate(armItemPrefab, newArm.transform.position, Quaternion.identity);
-            Destroy(newArm.gameObject);
+            Destroy(newArm);
         }
         
     }

@@ -127,7 +127,7 @@ public class ContextBasedSteering : MonoBehaviour
         {
             // This pulls toward the point wantedRadius from position along the current bearing. It
             // is scaled by resolution so it dominates the samples.
-            directions.Add((Vector2)((position + (startPos - position).normalized * wantedRadius - startPos) * resolution * 1.0f));
+            directions.Add((Vector2)((position + (startPos - position).normalized * wantedRadius - startPos) * resolution));
         }
 
         foreach (Vector2 direction in directions)

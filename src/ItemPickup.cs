@@ -50,7 +50,7 @@ public class ItemPickup : MonoBehaviour
         else
         {
             // A held item is pinned to the hand every frame.
-            item.gameObject.transform.position = handPos.position;
+            item.transform.position = handPos.position;
         }
         // On death the held item is destroyed along with the reference.
         if(gameObject.GetComponent<HP>()._hitpoints <= 0)

@@ -33,7 +33,7 @@ public class ItemPickupScript : MonoBehaviour
             text.text = i._name;
 
             Vector2 v2 = new Vector2(Camera.main.WorldToScreenPoint(go.transform.position).x, Camera.main.WorldToScreenPoint(go.transform.position).y);
-            (text.rectTransform).transform.position = v2;
+            text.rectTransform.position = v2;
         }
         else
         {
