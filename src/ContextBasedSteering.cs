@@ -36,7 +36,6 @@ public class ContextBasedSteering : MonoBehaviour
     /// </summary>
     List<Vector2> CorrectPaths(List<Vector2> directions, Vector2 startPos, Vector2 targetPos, EnemyAI script)
     {
-        int count = 0;
         List<Vector2> newDirections = new List<Vector2>();
         foreach(Vector2 direction in directions)
         {
@@ -59,7 +58,6 @@ public class ContextBasedSteering : MonoBehaviour
             }
 
             newDirections.Add(direction*distanceScalar);
-            count +=1;
         }
         directions = newDirections;
         // Each other enemy closer than 2 units pushes away with length resolution*0.5. At

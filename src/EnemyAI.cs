@@ -153,8 +153,8 @@ public class EnemyAI : MonoBehaviour
             {
                 // Crossing the player direction with the forward axis gives the tangent of the
                 // circle; the sign picks the orbit direction.
-                Vector3 v = Vector3.Cross(player.transform.position - transform.position, Vector3.forward) * (clockwise ? 1 : -1);
-                RaycastHit2D rh = Physics2D.Raycast(transform.position, v.normalized, 1, _seeMask);
+                Vector3 tangent = Vector3.Cross(player.transform.position - transform.position, Vector3.forward) * (clockwise ? 1 : -1);
+                RaycastHit2D rh = Physics2D.Raycast(transform.position, tangent.normalized, 1, _seeMask);
                 if (rh.collider != null)
                 {
                     clockwise = !clockwise;
@@ -303,7 +303,7 @@ public class EnemyAI : MonoBehaviour
 
         if (type == EnemyType.Bomber) 
         {
-            bool active = state == EnemyStates.Attack ? true : false;
+            bool active = state == EnemyStates.Attack;
             foreach (GameObject go in bombFuseFire)
             {
                 go.SetActive(active);
@@ -316,10 +316,10 @@ public class EnemyAI : MonoBehaviour
         {
             if (lastSeen.Count >= 1)
             {
-                Vector3 xv3 = player.transform.position - lastSeen[lastSeen.Count - 1].pos;
+                Vector3 fromLastNode = player.transform.position - lastSeen[lastSeen.Count - 1].pos;
                 // New trail nodes are added only after the player moves more than one unit from
                 // the last one, and only while the trail is below plyTrailLength.
-                if (xv3.magnitude > 1)
+                if (fromLastNode.magnitude > 1)
                 {
                     lastSeen.Add(new SeenNode() { pos = player.transform.position, lifeTime = plyTrailLifetime });
                 }
@@ -349,8 +349,8 @@ public class EnemyAI : MonoBehaviour
         {
             if(sn.lifeTime > 0)
             {
-                Vector3 xv = sn.pos - transform.position;
-                if(xv.magnitude >= 1)
+                Vector3 toNode = sn.pos - transform.position;
+                if(toNode.magnitude >= 1)
                 {
                     continue;
                 }
@@ -437,8 +437,7 @@ public class EnemyAI : MonoBehaviour
     /// </summary>
     bool HasAwareness()
     {
-        bool b = false;
-        b = CanSeePlayer();
+        bool b = CanSeePlayer();
 
         
         Debug.DrawLine(transform.position, GetPoint(), b ? Color.green : Color.yellow);
